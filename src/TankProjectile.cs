@@ -23,9 +23,9 @@ public class TankProjectile : MonoBehaviour {
 			MazeFieldCell cell = col.gameObject.GetComponent<MazeFieldCell>();
 			if (cell)
 			{
-				// Tiles marked Through let shots pass. Any other tile receives Hit and stops the
+				// Tiles marked None let shots pass. Any other tile receives Hit and stops the
 				// shot.
-				if (cell.ForProjectile != MazeFieldCell.ProjectileBehaviour.Through)
+				if (cell.ForProjectile != MazeFieldCell.ProjectileBehaviour.None)
 				{
 					cell.SendMessage("Hit", SendMessageOptions.DontRequireReceiver);
 					Destroy(gameObject);
