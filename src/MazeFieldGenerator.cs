@@ -84,12 +84,11 @@ static public class MazeFieldGenerator
 		for (int i = 0; i < bricks; ++i)
 		{
 			MazeFieldCell brick = null;
-			// The column is chosen once and rows are retried until an empty cell in that column is
-			// found.
-			int cx = Random.Range(0, FieldWidth);
+			// The column and the row are chosen again on each try until an empty cell is found.
 			
 			while (brick == null)
 			{
+				int cx = Random.Range(0, FieldWidth);
 				int cy = Random.Range(0, FieldHeight);
 				
 				if (field.Cells[cx][cy] == null)
@@ -106,10 +105,10 @@ static public class MazeFieldGenerator
 		for (int i = 0; i < beton; ++i)
 		{
 			MazeFieldCell cell = null;
-			int cx = Random.Range(0, FieldWidth);
 			
 			while (cell == null)
 			{
+				int cx = Random.Range(0, FieldWidth);
 				int cy = Random.Range(0, FieldHeight);
 				
 				if (field.Cells[cx][cy] == null)
@@ -126,10 +125,10 @@ static public class MazeFieldGenerator
 		for (int i = 0; i < bushes; ++i)
 		{
 			MazeFieldCell cell = null;
-			int cx = Random.Range(0, FieldWidth);
 			
 			while (cell == null)
 			{
+				int cx = Random.Range(0, FieldWidth);
 				int cy = Random.Range(0, FieldHeight);
 				
 				if (field.Cells[cx][cy] == null)
