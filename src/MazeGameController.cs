@@ -22,9 +22,9 @@ public class MazeGameController : MonoBehaviour
 				TankController.Side.Player, 
 				3, Field.Height - 1);
 		
-		TankFactory.PlaceTank(TankController.Side.Enemy, 0, 1);
-		TankFactory.PlaceTank(TankController.Side.Enemy, 0, 5);
-		TankFactory.PlaceTank(TankController.Side.Enemy, 0, 9);
+		TankFactory.PlaceTank(TankController.Side.Enemy, 0, 1).gameObject.AddComponent<TankAIController>();
+		TankFactory.PlaceTank(TankController.Side.Enemy, 0, 5).gameObject.AddComponent<TankAIController>();
+		TankFactory.PlaceTank(TankController.Side.Enemy, 0, 9).gameObject.AddComponent<TankAIController>();
 
 		// Tilt input on Android, keyboard everywhere else.
 		if(Application.platform == RuntimePlatform.Android)
