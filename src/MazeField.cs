@@ -16,7 +16,7 @@ public class MazeField
 		{
 			foreach (var cell in row)
 			{
-				Object.Destroy(cell);
+				Object.Destroy(cell.gameObject);
 			}
 		}
 	}

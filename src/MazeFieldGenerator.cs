@@ -42,11 +42,17 @@ static public class MazeFieldGenerator
 		// The band starts between row 2 and FieldHeight - water_width - 2, so it stays off the top
 		// two rows.
 		int water_start = Random.Range(2, FieldHeight-water_width-1);
-		// The water spans every column and replaces anything already placed in those rows.
+		// The water spans every column and replaces, and destroys, anything already placed in those
+		// rows.
 		for (int x = 0; x < FieldWidth; ++x)
 		{
 			for (int y = water_start; y < water_start+water_width; ++y)
 			{
+				if (field.Cells[x][y] != null)
+				{
+					Object.Destroy(field.Cells[x][y].gameObject);
+				}
+				
 				if (y == water_start)
 				{
 					field.Cells[x][y] = GenerateCell(MazeFieldCell.TileType.Water_Up, x, y);
@@ -73,6 +79,7 @@ static public class MazeFieldGenerator
 			int water_bridge_x = i*water_bridges_step;
 			for (int y = water_start; y < water_start+water_width; ++y)
 			{
+				Object.Destroy(field.Cells[water_bridge_x][y].gameObject);
 				field.Cells[water_bridge_x][y] = GenerateCell(MazeFieldCell.TileType.Bridge, water_bridge_x, y);
 			}
 		}

@@ -77,9 +77,10 @@ public class TankController : MonoBehaviour
 	
 	public void Move(float dirX, float dirY)
 	{
-		int dx = (int)dirX;
+		// One step along the stronger axis, whatever the input's size, so a tilt under 1 still moves.
+		int dx = Mathf.Abs(dirX) < Mathf.Abs(dirY) ? 0 : (int)Mathf.Sign(dirX);
 		// Input up is positive, but row numbers grow downward, so the vertical sign is flipped.
-		int dy = (int)(-(int)dirY);
+		int dy = Mathf.Abs(dirY) < Mathf.Abs(dirX) ? 0 : -(int)Mathf.Sign(dirY);
 		
 		if (dirX == 0 && dirY == 0)
 		{

@@ -49,9 +49,10 @@ public class GameTests
 		Assert.Equal(new[] { "Player 3 10", "Enemy 0 1", "Enemy 0 5", "Enemy 0 9" }, tanks.Select(t => t.tag + " " + t.atCell.X + " " + t.atCell.Y));
 		Assert.All(tanks, t => Assert.Equal("green_up0", t.viewController.sprite.spriteName));
 		Assert.All(tanks, t => Assert.Equal(0, OffCentre(t)));
+		Assert.Equal(121, Engine.Find<MazeFieldCell>().Count);
 
 		Start();
-		Assert.False(earlier);
+		Assert.False(earlier.gameObject);
 	}
 
 	[Fact]
@@ -93,12 +94,12 @@ public class GameTests
 		var tank = Start(android: true);
 		Assert.Null(tank.GetComponent<TankKeyboardController>());
 		Cell(2, 10).Tile = Tile.None;
-		Run("tilt -2 0 30");
+		Run("tilt -0.5 0.2 30");
 		Assert.Equal((2, 10), At(tank));
 		var label = GUI.drawn.Single().Split(' ');
 		Assert.Equal("label", label[0]);
-		Assert.Equal(-2 * (1 - Math.Pow(0.8, 30)), float.Parse(label[1]), 3);
-		Assert.Equal(0, float.Parse(label[2]));
+		Assert.Equal(-0.5 * (1 - Math.Pow(0.8, 30)), float.Parse(label[1]), 3);
+		Assert.Equal(0.2 * (1 - Math.Pow(0.8, 30)), float.Parse(label[2]), 3);
 	}
 
 	[Fact]

@@ -70,6 +70,11 @@ namespace UnityEngine
 		{
 			return a + (b - a) * Math.Clamp(t, 0f, 1f);
 		}
+
+		public static float Sign(float f)
+		{
+			return f >= 0 ? 1 : -1;
+		}
 	}
 
 	public static class Random
