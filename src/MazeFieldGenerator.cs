@@ -166,7 +166,7 @@ static public class MazeFieldGenerator
 	
 	static public MazeFieldCell GenerateCell(MazeFieldCell.TileType tile, int x, int y)
 	{
-		// Each call instantiates a new cell object. The scale of 24 matches FieldCellWidth.
+		// Each call instantiates a new cell object, scaled to one field cell.
 		var cellPrefab = Object.Instantiate(Resources.Load("Prefabs/Cell")) as GameObject;
 		var cellTransform = cellPrefab.transform;
 		
@@ -177,7 +177,7 @@ static public class MazeFieldGenerator
 		controller.Y = y;
 		
 		cellTransform.parent = MazeGameViewController.sharedInstance.Background.transform.parent;
-		cellTransform.localScale = new Vector3(24f, 24f, 1);
+		cellTransform.localScale = new Vector3(MazeField.FieldCellWidth, MazeField.FieldCellHeight, 1);
 		cellTransform.localPosition = MazeField.GetCellCoords(x, y);
 		
 		return controller;

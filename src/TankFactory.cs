@@ -14,7 +14,7 @@ static public class TankFactory
 		controller.atCell = new Int2(x,y);
 		
 		tankTransform.parent = MazeGameViewController.sharedInstance.Background.transform.parent;
-		tankTransform.localScale = new Vector3(24f, 24f, 1);
+		tankTransform.localScale = new Vector3(MazeField.FieldCellWidth, MazeField.FieldCellHeight, 1);
 		tankTransform.localPosition = MazeField.GetCellCoords(x, y);	
 		// The tag tells player tanks from enemy tanks.
 		tankTransform.tag = (side == TankController.Side.Player)?"Player":"Enemy";
