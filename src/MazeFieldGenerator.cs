@@ -167,8 +167,8 @@ static public class MazeFieldGenerator
 	static public MazeFieldCell GenerateCell(MazeFieldCell.TileType tile, int x, int y)
 	{
 		// Each call instantiates a new cell object, scaled to one field cell.
-		var cellPrefab = Object.Instantiate(Resources.Load("Prefabs/Cell")) as GameObject;
-		var cellTransform = cellPrefab.transform;
+		var cellObject = Object.Instantiate(Resources.Load("Prefabs/Cell")) as GameObject;
+		var cellTransform = cellObject.transform;
 		
 		var controller = cellTransform.gameObject.GetComponent<MazeFieldCell>();
 		controller.Tile = tile;

@@ -6,8 +6,8 @@ static public class TankFactory
 	{
 		// Instantiate runs the prefab's Awake, so TankViewController subscribes before the
 		// Direction assignment below.
-		var tankPrefab = Object.Instantiate(Resources.Load("Prefabs/Tank")) as GameObject;
-		var tankTransform = tankPrefab.transform;
+		var tankObject = Object.Instantiate(Resources.Load("Prefabs/Tank")) as GameObject;
+		var tankTransform = tankObject.transform;
 		
 		var controller = tankTransform.gameObject.GetComponent<TankController>();
 		
